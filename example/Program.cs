@@ -20,7 +20,7 @@ public static class Program
             GameController game = Object.FindObjectOfType<GameController>();
             string[] words = (line.Trim() + " ").Split(' ', 2);
             string name = words[1].Trim();
-            bool isNumber = float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float number);
+            bool isNumber = float.TryParse(name, CultureInfo.InvariantCulture, out float number);
             switch (words[0])
             {
                 case "play":
@@ -107,7 +107,6 @@ public static class Program
         Follower trail = new GameObject("Trail").AddComponent<Follower>();
         trail.Target = ball.transform;
         trail.MaxDist = 0.5f;
-        trail.transform.position = new Vector3(3, 0, 0);
     }
 
     //Three block groups, each of two pieces with a collider: Block1 holds Block1.1 and Block1.2
@@ -137,17 +136,12 @@ public static class Program
         Console.WriteLine("Texts: " + string.Join(", ", new[] { game.CountLabel, game.GameOverCount, game.GameOverHightScore, game.GameOverGamePlayed }.Select(t => $"\"{t.text}\" {Trigger(t.gameObject)}")));
         Console.WriteLine($"Play button: {Trigger(game.PlayButton)} at {game.PlayButton.transform.position} | slider: {(game.Slider.activeSelf ? "shown" : "hidden")} at {game.Slider.GetComponent<Slider>().value}, platform at {game.Platform.transform.eulerAngles.z}");
         Console.WriteLine($"Tutorial: finger {Trigger(game.Finger)}, arrows {Trigger(game.ArrLeft)} {Trigger(game.ArrRight)}");
-        Console.WriteLine($"Blocks on: {On(game.Blocks.Concat(game.BlocksHard))} | background {(Color32)game.BackGround.color}, bounciness {game.PhMat.bounciness}");
+        Console.WriteLine($"Blocks on: {string.Join(" ", game.Blocks.Concat(game.BlocksHard).Where(g => g.GetComponent<BlockController>().Blocks.All(b => b.GetComponent<BoxCollider2D>().enabled)).Select(g => g.name).DefaultIfEmpty("none"))} | background {(Color32)game.BackGround.color}, bounciness {game.PhMat.bounciness}");
         Console.WriteLine($"Ball: velocity {ball.velocity}{(ball.IsSleeping() ? ", sleeping" : "")} | particles {Object.FindObjectsOfType<GameObject>().Count(g => g.name == "Particle(Clone)")} | trail {(trail == null ? "gone" : trail.transform.position)}");
     }
 
     static string Trigger(GameObject animated)
     {
         return animated.activeSelf ? animated.GetComponent<Animator>().lastTrigger ?? "idle" : "hidden";
-    }
-
-    static string On(System.Collections.Generic.IEnumerable<GameObject> groups)
-    {
-        return string.Join(" ", groups.Where(g => g.GetComponent<BlockController>().Blocks.All(b => b.GetComponent<BoxCollider2D>().enabled)).Select(g => g.name).DefaultIfEmpty("none"));
     }
 }
