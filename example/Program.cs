@@ -30,8 +30,8 @@ public static class Program
                     game.Slider.GetComponent<Slider>().value = number;
                     break;
                 //The physics reports the collision to the ball
-                case "hit" when GameObject.Find(name) != null:
-                    game.Ball.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find(name) });
+                case "hit" when GameObject.Find(name) is GameObject other:
+                    game.Ball.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other });
                     break;
                 case "miss":
                     game.Ball.SendMessage("OnTriggerExit2D");
