@@ -42,7 +42,7 @@ public class Ball : MonoBehaviour
     void OnCollisionEnter2D(Collision2D other)
     {
         //Create particle effect
-        GameObject Block = Instantiate(Particle, this.gameObject.GetComponentInParent<Transform>().position, transform.rotation) as GameObject;
+        GameObject particle = Instantiate(Particle, this.gameObject.GetComponentInParent<Transform>().position, transform.rotation) as GameObject;
         //If ball destroy the block
         if (other.gameObject.tag == "Player")
         {
@@ -50,6 +50,6 @@ public class Ball : MonoBehaviour
             GameController.AddCount();
         }
         //Destroy the particle after 1 second 
-        Destroy(Block, 1f);
+        Destroy(particle, 1f);
     }
 }
