@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-//The game's jobs, played on the start's scene through the stand-in as the start drives it
+//The game, played on the start's scene through the stand-in as the start drives it
 public class GameTests
 {
     static GameController Open()
